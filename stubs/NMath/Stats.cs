@@ -178,7 +178,8 @@ namespace CenterSpace.NMath.Stats
 			Vector<double> beta = x.Solve(y);
 			Vector<double> residuals = y - x * beta;
 			residualSumOfSquares = residuals.DotProduct(residuals);
-			totalSumOfSquares = (y - y.Average()).DotProduct(y - y.Average());
+			Vector<double> deviations = y - y.Average();
+			totalSumOfSquares = deviations.DotProduct(deviations);
 			double s2 = residualSumOfSquares / (n - p);
 			Matrix<double> covariance = x.TransposeThisAndMultiply(x).Inverse();
 
