@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using CenterSpace.NMath.Stats;
 using CenterSpace.NMath.Core;
 using LorleFen.Shared.Common;

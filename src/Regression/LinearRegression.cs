@@ -1,4 +1,3 @@
-using System;
 using CenterSpace.NMath.Core;
 using CenterSpace.NMath.Stats;
 

@@ -1,6 +1,4 @@
-using System.Linq;
 using CenterSpace.NMath.Core;
-using LorleFen.Ppcm.Statistics.Regression;
 
 namespace LorleFen.Ppcm.Statistics.Regression
 {
