@@ -51,8 +51,7 @@ namespace LorleFen.Ppcm.Statistics.Correlation
 		/// <returns>Correlation coefficient between row1 and row2.</returns>
 		public static double GetCorrelationCoefficient(double[,] data, int row1, int row2)
 		{
-			// Uses every column of both rows; m is not used.
-			int m = QArray.Rows(data);
+			// Uses every column of both rows.
 			int n = QArray.Columns(data);
 
 			double[] x = new double[n];
@@ -304,7 +303,6 @@ namespace LorleFen.Ppcm.Statistics.Correlation
 			out double[] yxPartialCorrelations, out double[,] xxPartialCorrelations)
 		{
 			int xRows = QArray.Rows(xValues);
-			int cols = QArray.Columns(xValues);
 
 			double[,] merge = MergeYAndXValues(yValues, xValues);
 
