@@ -432,8 +432,7 @@ namespace LorleFen.Ppcm.Statistics
 			// The decomposition is redone on every call, so solving for several b vectors repeats
 			// it each time.
 			PpcmStatisticsMatrix luDecomp = this.LuDecomposition();
-			double [] retVal = luDecomp.LuBackSub(bVector);
-			return retVal;
+			return luDecomp.LuBackSub(bVector);
 		}
 	}
 }

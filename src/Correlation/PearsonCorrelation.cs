@@ -126,8 +126,7 @@ namespace LorleFen.Ppcm.Statistics.Correlation
 				// with 16 degrees of freedom.
 				double t = correlationCoefficient * Math.Sqrt(numberOfValues - 2)
 					/ Math.Sqrt(1 - Math.Pow(correlationCoefficient, 2));
-				double p = LorleFen.Ppcm.Statistics.Distributions.Student.GetProbability(t, numberOfValues - 2, tailDirection);
-				return p;
+				return LorleFen.Ppcm.Statistics.Distributions.Student.GetProbability(t, numberOfValues - 2, tailDirection);
 			}
 			catch (Exception ex)
 			{

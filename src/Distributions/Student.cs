@@ -69,8 +69,7 @@ namespace LorleFen.Ppcm.Statistics.Distributions
 		public static double GetTValue(double probability, int degreesOfFreedom)
 		{
 			var srv = new TDistribution(degreesOfFreedom);
-			double d = srv.InverseCDF(probability);
-			return Math.Abs(d);
+			return Math.Abs(srv.InverseCDF(probability));
 		}
 	}
 }
