@@ -146,12 +146,12 @@ namespace LorleFen.Ppcm.Statistics.Correlation
 		{
 			// r = (rxy − rxz·ryz)/√((1−rxz²)(1−ryz²)); for example 0.5, 0.5, 0.5 gives 0.25/0.75 ≈
 			// 0.333.
-			double r1 = rxy - (rxz * ryz);
-			double r2 = Math.Sqrt((1 - Math.Pow(rxz, 2)) * (1 - Math.Pow(ryz, 2)));
+			double numerator = rxy - (rxz * ryz);
+			double denominator = Math.Sqrt((1 - Math.Pow(rxz, 2)) * (1 - Math.Pow(ryz, 2)));
 			// If z correlates perfectly with x or y, the result is defined as 0.
-			if (r2 == 0)
+			if (denominator == 0)
 				return 0;
-			double result = r1 / r2;
+			double result = numerator / denominator;
 
 			if (result < minCorrelationCoefficient || result > maxCorrelationCoefficient)
 			{
@@ -231,22 +231,22 @@ namespace LorleFen.Ppcm.Statistics.Correlation
 
 			// A near-zero one-norm condition estimate is treated as singular, and false is
 			// returned before inversion.
-			double c1 = NMathFunctions.EstimateConditionNumber(c, NormType.OneNorm);
-			if (c1 < 1.0E-06)
+			double conditionNumber = NMathFunctions.EstimateConditionNumber(c, NormType.OneNorm);
+			if (conditionNumber < 1.0E-06)
 				return false;
 
-			DoubleMatrix c_inv = NMathFunctions.Inverse(c);
-			for (int i = 0; i < c_inv.Rows; i++)
+			DoubleMatrix inverse = NMathFunctions.Inverse(c);
+			for (int i = 0; i < inverse.Rows; i++)
 			{
-				for (int j = 0; j < c_inv.Cols; j++)
+				for (int j = 0; j < inverse.Cols; j++)
 				{
 					// Partial correlation from the inverse P: −P[i,j]/√(P[i,i]·P[j,j]). The output
 					// may be partly filled when false is returned.
 					if (i == j)
 						partialCorrelationCoefficients[i, j] = 1.0;
 					else
-						partialCorrelationCoefficients[i, j] = -c_inv.Row(i)[j]
-							/ (Math.Sqrt(c_inv.Row(i)[i] * c_inv.Row(j)[j]));
+						partialCorrelationCoefficients[i, j] = -inverse.Row(i)[j]
+							/ (Math.Sqrt(inverse.Row(i)[i] * inverse.Row(j)[j]));
 
 					if (partialCorrelationCoefficients[i, j] > maxCorrelationCoefficient)
 						return false;

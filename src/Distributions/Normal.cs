@@ -11,21 +11,21 @@ namespace LorleFen.Ppcm.Statistics.Distributions
 		/// </summary>
 		public static double ProbabilityToStandardDeviations(double probability)
 		{
-			var srv = new NormalDistribution(0, 1);
-			return srv.InverseCDF(0.5 + (probability / 2));
+			var dist = new NormalDistribution(0, 1);
+			return dist.InverseCDF(0.5 + (probability / 2));
 		}
 		/// <summary>
 		/// Inverse of ProbabilityToStandardDeviations: returns the mass within ±standardDeviations.
 		/// </summary>
 		public static double StandardDeviationsToProbability(double standardDeviations)
 		{
-			var srv = new NormalDistribution(0, 1);
-			return srv.CDF(standardDeviations) - srv.CDF(-standardDeviations);
+			var dist = new NormalDistribution(0, 1);
+			return dist.CDF(standardDeviations) - dist.CDF(-standardDeviations);
 		}
 		public static double Pdf(double x)
 		{
-			var srv = new NormalDistribution(0, 1);
-			return srv.PDF(x);
+			var dist = new NormalDistribution(0, 1);
+			return dist.PDF(x);
 		}
 		public static double[] RandomNumber(double mean, double standardDeviation, int count)
 		{

@@ -12,17 +12,17 @@ namespace LorleFen.Ppcm.Statistics.Distributions
 		/// </summary>
 		static double GetCDFWithFaultTolerance(double tValue, int degreesOfFreedom)
 		{
-			var srv = new TDistribution(degreesOfFreedom);
+			var dist = new TDistribution(degreesOfFreedom);
 			try
 			{
-				return srv.CDF(tValue);
+				return dist.CDF(tValue);
 			}
 			catch (NMathException ex)
 			{
 				if (ex.Message.ToLowerInvariant().Contains("failure to converge") && degreesOfFreedom >= 10)
 				{
-					var srv2 = new NormalDistribution(0, 1);
-					return srv2.CDF(tValue);
+					var normalDist = new NormalDistribution(0, 1);
+					return normalDist.CDF(tValue);
 				}
 				else
 				{
@@ -68,8 +68,8 @@ namespace LorleFen.Ppcm.Statistics.Distributions
 		/// </summary>
 		public static double GetTValue(double probability, int degreesOfFreedom)
 		{
-			var srv = new TDistribution(degreesOfFreedom);
-			return Math.Abs(srv.InverseCDF(probability));
+			var dist = new TDistribution(degreesOfFreedom);
+			return Math.Abs(dist.InverseCDF(probability));
 		}
 	}
 }
